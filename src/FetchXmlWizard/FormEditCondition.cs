@@ -150,19 +150,19 @@ namespace FetchXmlWizard
                         _displayName = "Next year";
                         _numParameters = 0;
                         break;
-                    case FetchConditionOperator.EqualUserid:
+                    case FetchConditionOperator.EqualUserId:
                         _displayName = "Is the current user id";
                         _numParameters = 0;
                         break;
-                    case FetchConditionOperator.NotEqualUserid:
+                    case FetchConditionOperator.NotEqualUserId:
                         _displayName = "Is not the current user id";
                         _numParameters = 0;
                         break;
-                    case FetchConditionOperator.EqualBusinessid:
+                    case FetchConditionOperator.EqualBusinessId:
                         _displayName = "Is the business id of the current user";
                         _numParameters = 0;
                         break;
-                    case FetchConditionOperator.NotEqualBusinessid:
+                    case FetchConditionOperator.NotEqualBusinessId:
                         _displayName = "Is not the business id of the current user";
                         _numParameters = 0;
                         break;
@@ -610,8 +610,8 @@ namespace FetchXmlWizard
             {
                 List<ConditionOperatorItem> items = new List<ConditionOperatorItem>();
 
-                items.Add( Condition( FetchConditionOperator.EqualUserid ) );
-                items.Add( Condition( FetchConditionOperator.NotEqualUserid ) );
+                items.Add( Condition( FetchConditionOperator.EqualUserId ) );
+                items.Add( Condition( FetchConditionOperator.NotEqualUserId ) );
 
                 return items;
             }
@@ -623,8 +623,8 @@ namespace FetchXmlWizard
             {
                 List<ConditionOperatorItem> items = new List<ConditionOperatorItem>();
 
-                items.Add( Condition( FetchConditionOperator.EqualBusinessid ) );
-                items.Add( Condition( FetchConditionOperator.NotEqualBusinessid ) );
+                items.Add( Condition( FetchConditionOperator.EqualBusinessId ) );
+                items.Add( Condition( FetchConditionOperator.NotEqualBusinessId ) );
 
                 return items;
             }

@@ -193,9 +193,9 @@ namespace FetchXmlWizard
 				string linkType = ccLinkType.SelectedItem == null ? string.Empty : ccLinkType.SelectedItem.ToString();
 				switch (linkType)
 				{
-					case "Inner": return FetchLinkType.inner;
-					case "Natural": return FetchLinkType.natural;
-					case "Outer": return FetchLinkType.outer;
+					case "Inner": return FetchLinkType.Inner;
+					case "Natural": return FetchLinkType.Natural;
+					case "Outer": return FetchLinkType.Outer;
 					// No selection also maps to Default.
 					default: return FetchLinkType.Default;
 				}

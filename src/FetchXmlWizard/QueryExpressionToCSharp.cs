@@ -98,7 +98,7 @@ namespace FetchXmlWizard
         private void AddFilter(string varName, FetchFilter filter)
         {
             s.AppendLine();
-            s.AppendLine(varName + " = new FilterExpression();");
+            s.AppendLine((varName.Contains(".") ? "" : "FilterExpression ") + varName + " = new FilterExpression();");
 
             if (filter.FilterType == FetchFilterType.Or)
             {
