@@ -32,7 +32,7 @@ namespace ralviro.CRM.Fetch
 
     public string PagingCookie {
       get { 
-        XmlAttribute pagingCookieAttribute = _resultXmlDoc.Attributes["paging-cookie"];
+        XmlAttribute pagingCookieAttribute = _resultXmlDoc.DocumentElement.Attributes["paging-cookie"];
         if (pagingCookieAttribute != null) {
           return pagingCookieAttribute.Value;
         }
@@ -44,7 +44,7 @@ namespace ralviro.CRM.Fetch
 
     public bool MoreRecords {
       get { 
-        XmlAttribute moreRecordsAttribute = _resultXmlDoc.Attributes["morerecords"];
+        XmlAttribute moreRecordsAttribute = _resultXmlDoc.DocumentElement.Attributes["morerecords"];
         return moreRecordsAttribute != null && moreRecordsAttribute.Value == "1";
       }
     }

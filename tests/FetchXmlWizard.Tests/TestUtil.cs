@@ -1,0 +1,107 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace FetchXmlWizard.Tests
+{
+    /// <summary>
+    /// Reaches the forms' private members as a user's clicks would, and answers modal dialogs.
+    /// The stand-in runs at CRM_SERVER (default localhost:5555) with the users of its crmdata.xml.
+    /// </summary>
+    static class TestUtil
+    {
+        public static readonly string Server = Environment.GetEnvironmentVariable("CRM_SERVER") ?? "localhost:5555";
+
+        public static T Get<T>(object o, string name)
+        {
+            Type t = o.GetType();
+            FieldInfo f = null;
+            for (; f == null && t != null; t = t.BaseType)
+                f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            return (T)f.GetValue(o);
+        }
+
+        public static object Call(object o, string name, params object[] args)
+        {
+            try
+            {
+                return o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                throw e.InnerException;
+            }
+        }
+
+        public static void Click(Form form, string button)
+        {
+            Get<Button>(form, button).PerformClick();
+        }
+
+        /// <summary>
+        /// Runs act on the next modal dialog of type T once it shows; act must close it.
+        /// </summary>
+        public static void WhenDialog<T>(Action<T> act) where T : Form
+        {
+            Timer timer = new Timer();
+            timer.Interval = 50;
+            timer.Tick += delegate
+            {
+                T form = Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible && f.Modal);
+                if (form != null)
+                {
+                    timer.Stop();
+                    act(form);
+                }
+            };
+            timer.Start();
+        }
+
+        /// <summary>
+        /// Fills the logon dialog with the stand-in's administrator and presses OK.
+        /// </summary>
+        public static void LogOn(FormLogon logon, string password = "pass@word1")
+        {
+            Get<TextBox>(logon, "textBoxCrmServerName").Text = Server;
+            Get<TextBox>(logon, "textBoxUserName").Text = "admin";
+            Get<TextBox>(logon, "textBoxPassword").Text = password;
+            Get<TextBox>(logon, "textBoxDomain").Text = "CONTOSO";
+            Click(logon, "buttonOk");
+        }
+
+        /// <summary>
+        /// The main window as Program starts it, logged on to the stand-in.
+        /// </summary>
+        public static Form1 LoggedOnForm()
+        {
+            Form1 form = new Form1();
+            WhenDialog<FormLogon>(logon => LogOn(logon));
+            Call(form, "Form1_Shown", form, EventArgs.Empty);
+            return form;
+        }
+
+        /// <summary>
+        /// Opens the query tree's right-click menu on a node and clicks the item with that text.
+        /// </summary>
+        public static void MenuClick(FetchControl tree, TreeNode node, string text)
+        {
+            ContextMenuStrip menu = (ContextMenuStrip)Call(tree, "CreateContextMenu", node);
+            menu.Items.OfType<ToolStripItem>().First(i => i.Text == text).PerformClick();
+        }
+
+        /// <summary>
+        /// Chooses an item in one of the menu's pickers (Select Entity, Add Order).
+        /// </summary>
+        public static void MenuPick(FetchControl tree, TreeNode node, string menu, string item)
+        {
+            ContextMenuStrip strip = (ContextMenuStrip)Call(tree, "CreateContextMenu", node);
+            ToolStripMenuItem sub = strip.Items.OfType<ToolStripMenuItem>().First(i => i.Text == menu);
+            ToolStripComboBox combo = (ToolStripComboBox)sub.DropDownItems[0];
+            combo.SelectedItem = combo.Items.Cast<object>().First(o => o.ToString().StartsWith(item));
+        }
+    }
+}
