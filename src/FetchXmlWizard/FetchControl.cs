@@ -237,11 +237,9 @@ namespace FetchXmlWizard
                 }
                 menu.Items.Add("Add Link Entity...", null, delegate
                 {
-                    FormPickLinkEntity form = new FormPickLinkEntity(_metadata, entityMetadata, null, null, FetchLinkType.Default);
-                    if (form.ShowDialog(FindForm()) == DialogResult.OK)
+                    FetchLinkEntity linkEntity = new FetchLinkEntity(null);
+                    if (ShowLinkDialog(new FormPickLinkEntity(_metadata, entityMetadata, null, null, FetchLinkType.Default), linkEntity, entity))
                     {
-                        FetchLinkEntity linkEntity = new FetchLinkEntity(null);
-                        SetLink(linkEntity, entity, form);
                         entity.LinkEntities.Add(linkEntity);
                         OnChanged();
                     }
@@ -273,11 +271,8 @@ namespace FetchXmlWizard
                     menu.Items.Add("Edit Link Entity...", null, delegate
                     {
                         FormPickLinkEntity form = new FormPickLinkEntity(_metadata, parentNode.EntityMetadata, GetRelationship(linkEntity, parentNode.EntityMetadata), linkEntity.Alias, linkEntity.LinkType);
-                        if (form.ShowDialog(FindForm()) == DialogResult.OK)
-                        {
-                            SetLink(linkEntity, parentNode.Entity, form);
+                        if (ShowLinkDialog(form, linkEntity, parentNode.Entity))
                             OnChanged();
-                        }
                     });
                 }
                 menu.Items.Add("Remove", null, delegate
@@ -353,12 +348,10 @@ namespace FetchXmlWizard
                 menu.Items.Add("Remove", null, delegate
                 {
                     FetchEntityBase entity = entityNode.Entity;
-                    if (node is AllAttributesNode)
-                        entity.Columns.AllColumns = false;
-                    else
+                    if (!(node is AllAttributesNode))
                         entity.Columns.Columns.Remove(((AttributeNode)node).AttributeMetadata.Name);
                     // Without any column left the entity returns no attributes and no count.
-                    if (entity.Columns.Columns.Count == 0 && !entity.Columns.AllColumns)
+                    if (node is AllAttributesNode || entity.Columns.Columns.Count == 0)
                         entity.Columns = null;
                     OnChanged();
                 });
@@ -398,6 +391,20 @@ namespace FetchXmlWizard
             relationship.ReferencedEntity = oneToMany ? parentMetadata.Name : linkEntity.EntityName;
             relationship.ReferencedAttribute = oneToMany ? linkEntity.To : linkEntity.From;
             return relationship;
+        }
+
+        /// <summary>
+        /// Shows the link dialog and on OK sets the link from it. The link is set while the dialog
+        /// closes, since Mono clears the relationship tree's selection once it has closed.
+        /// </summary>
+        private bool ShowLinkDialog(FormPickLinkEntity form, FetchLinkEntity linkEntity, FetchEntityBase parent)
+        {
+            form.FormClosing += delegate
+            {
+                if (form.DialogResult == DialogResult.OK)
+                    SetLink(linkEntity, parent, form);
+            };
+            return form.ShowDialog(FindForm()) == DialogResult.OK;
         }
 
         /// <summary>

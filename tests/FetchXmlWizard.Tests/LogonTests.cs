@@ -38,6 +38,7 @@ namespace FetchXmlWizard.Tests
                     Click(l, "buttonCancel");
                 });
                 Assert.Equal(DialogResult.Cancel, logon.ShowDialog());
+                ThrowDialogError();
                 Assert.Contains(":Status: ProtocolError", error);
                 Assert.True(openAfterError);
             }

@@ -42,6 +42,16 @@ namespace FetchXmlWizard.Tests
             Get<Button>(form, button).PerformClick();
         }
 
+        private static Exception DialogError;
+
+        public static void ThrowDialogError()
+        {
+            Exception e = DialogError;
+            DialogError = null;
+            if (e != null)
+                throw new Exception("In the dialog: " + e.Message, e);
+        }
+
         /// <summary>
         /// Runs act on the next modal dialog of type T once it shows; act must close it.
         /// </summary>
@@ -55,7 +65,17 @@ namespace FetchXmlWizard.Tests
                 if (form != null)
                 {
                     timer.Stop();
-                    act(form);
+                    try
+                    {
+                        act(form);
+                    }
+                    catch (Exception e)
+                    {
+                        // A failure inside the dialog closes it and fails the test once it returns.
+                        DialogError = e;
+                        form.DialogResult = DialogResult.Cancel;
+                        form.Close();
+                    }
                 }
             };
             timer.Start();
@@ -81,6 +101,7 @@ namespace FetchXmlWizard.Tests
             Form1 form = new Form1();
             WhenDialog<FormLogon>(logon => LogOn(logon));
             Call(form, "Form1_Shown", form, EventArgs.Empty);
+            ThrowDialogError();
             return form;
         }
 
@@ -91,6 +112,7 @@ namespace FetchXmlWizard.Tests
         {
             ContextMenuStrip menu = (ContextMenuStrip)Call(tree, "CreateContextMenu", node);
             menu.Items.OfType<ToolStripItem>().First(i => i.Text == text).PerformClick();
+            ThrowDialogError();
         }
 
         /// <summary>
