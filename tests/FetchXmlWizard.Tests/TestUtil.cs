@@ -4,7 +4,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: CollectionBehavior(DisableTestParallelization = true, MaxParallelThreads = -1)]
 
 namespace FetchXmlWizard.Tests
 {
@@ -55,7 +55,7 @@ namespace FetchXmlWizard.Tests
         /// <summary>
         /// Runs act on the next modal dialog of type T once it shows; act must close it.
         /// </summary>
-        public static void WhenDialog<T>(Action<T> act) where T : Form
+        public static Timer WhenDialog<T>(Action<T> act) where T : Form
         {
             Timer timer = new Timer();
             timer.Interval = 50;
@@ -79,6 +79,7 @@ namespace FetchXmlWizard.Tests
                 }
             };
             timer.Start();
+            return timer;
         }
 
         /// <summary>
@@ -90,7 +91,10 @@ namespace FetchXmlWizard.Tests
             Get<TextBox>(logon, "textBoxUserName").Text = "admin";
             Get<TextBox>(logon, "textBoxPassword").Text = password;
             Get<TextBox>(logon, "textBoxDomain").Text = "CONTOSO";
+            Timer unexpected = password == "pass@word1" ? WhenDialog<ExceptionBox>(box => { throw new Exception(Get<Label>(box, "labelMessage").Text); }) : null;
             Click(logon, "buttonOk");
+            if (unexpected != null)
+                unexpected.Stop();
         }
 
         /// <summary>
