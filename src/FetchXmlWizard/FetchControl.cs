@@ -119,9 +119,13 @@ namespace FetchXmlWizard
                         attributeMetadata.Name = column;
                     }
                     AttributeNode attributeNode = new AttributeNode(attributeMetadata, Font);
-                    if (columns.Aggregate == FetchAggregate.Count)
-                        attributeNode.Text += string.Format(" count as {0}", columns.Alias);
                     node.Nodes.Add(attributeNode);
+                    // A count is taken once, on the first column, as the FetchXML says.
+                    if (columns.Aggregate == FetchAggregate.Count)
+                    {
+                        attributeNode.Text += string.Format(" count as {0}", columns.Alias);
+                        break;
+                    }
                 }
             }
 

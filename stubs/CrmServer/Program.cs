@@ -29,7 +29,6 @@ namespace CrmServer
             _data = XElement.Load(Path.Combine(AppContext.BaseDirectory, "crmdata.xml"));
             var listener = new HttpListener();
             listener.Prefixes.Add(args.Length > 0 ? args[0] : "http://localhost:5555/");
-            listener.AuthenticationSchemes = AuthenticationSchemes.Basic;
             listener.Start();
             Console.WriteLine("CRM stand-in listening on " + string.Join(", ", listener.Prefixes));
             while (true)
@@ -46,10 +45,14 @@ namespace CrmServer
 
         static void Handle(HttpListenerContext context)
         {
-            var identity = (HttpListenerBasicIdentity)context.User?.Identity;
-            XElement user = identity == null ? null : _data.Elements("user").FirstOrDefault(u =>
-                string.Equals((string)u.Attribute("domainname"), identity.Name, StringComparison.OrdinalIgnoreCase)
-                && (string)u.Attribute("password") == identity.Password);
+            // HTTP Basic logon, "DOMAIN\user:password"; every answer closes its connection.
+            context.Response.KeepAlive = false;
+            string authorization = context.Request.Headers["Authorization"] ?? "";
+            string[] logon = authorization.StartsWith("Basic ")
+                ? Encoding.UTF8.GetString(Convert.FromBase64String(authorization.Substring(6))).Split(':', 2) : new string[0];
+            XElement user = logon.Length < 2 ? null : _data.Elements("user").FirstOrDefault(u =>
+                string.Equals((string)u.Attribute("domainname"), logon[0], StringComparison.OrdinalIgnoreCase)
+                && (string)u.Attribute("password") == logon[1]);
             if (user == null)
             {
                 context.Request.InputStream.CopyTo(Stream.Null);

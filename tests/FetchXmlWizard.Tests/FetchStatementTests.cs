@@ -73,7 +73,7 @@ namespace FetchXmlWizard.Tests
             count.Aggregate = true;
             count.PagingCookie = "<cookie page=\"1\" />";
             count.Entity = new FetchEntity("account");
-            count.Entity.Columns = new FetchColumnSet("accountid");
+            count.Entity.Columns = new FetchColumnSet("accountid", "name");
             count.Entity.Columns.Aggregate = FetchAggregate.Count;
             count.Entity.Columns.Alias = "total";
             xml = count.ToString();

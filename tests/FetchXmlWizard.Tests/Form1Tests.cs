@@ -132,6 +132,7 @@ namespace FetchXmlWizard.Tests
             ToolStripItemCollection recent = Get<ToolStripMenuItem>(second, "menuRecentFiles").DropDownItems;
             Assert.Equal(8, recent.Count);
             Assert.StartsWith("8  0.xml", recent[7].Text);
+            Directory.Delete(dir, true);
         }
 
         [Fact]

@@ -57,12 +57,22 @@ namespace FetchXmlWizard.Tests
         /// </summary>
         public static Timer WhenDialog<T>(Action<T> act) where T : Form
         {
+            Form[] shown = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray();
+            DateTime deadline = DateTime.Now.AddSeconds(20);
             Timer timer = new Timer();
             timer.Interval = 50;
             timer.Tick += delegate
             {
-                T form = Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible && f.Modal);
-                if (form != null)
+                T form = Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible && f.Modal && !shown.Contains(f));
+                if (form == null && DateTime.Now > deadline)
+                {
+                    // No dialog to answer: fail the test instead of leaving a modal loop open.
+                    timer.Stop();
+                    DialogError = new TimeoutException("No " + typeof(T).Name + " was shown.");
+                    foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToArray())
+                        open.Close();
+                }
+                else if (form != null)
                 {
                     timer.Stop();
                     try

@@ -128,6 +128,9 @@ namespace ralviro.CRM.Fetch
                             w.WriteAttributeString("alias", columns.Alias);
                         }
                         w.WriteEndElement();
+                        // A count is taken once, on the first column.
+                        if (columns.Aggregate == FetchAggregate.Count)
+                            break;
                     }
                 }
             }
