@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Collections.Specialized;
 
 namespace ralviro.CRM.Fetch
@@ -112,22 +111,8 @@ namespace ralviro.CRM.Fetch
         }
     }
 
-    public class FetchLinkEntityCollection : CollectionBase
+    public class FetchLinkEntityCollection : FetchCollection<FetchLinkEntity>
     {
-        public FetchLinkEntity this[int index]
-        {
-            get { return (FetchLinkEntity)List[index]; }
-        }
-
-        public int Add(FetchLinkEntity linkEntity)
-        {
-            return List.Add(linkEntity);
-        }
-
-        public void Remove(FetchLinkEntity linkEntity)
-        {
-            List.Remove(linkEntity);
-        }
     }
 
     /// <summary>
@@ -199,21 +184,7 @@ namespace ralviro.CRM.Fetch
         }
     }
 
-    public class FetchOrderCollection : CollectionBase
+    public class FetchOrderCollection : FetchCollection<FetchOrder>
     {
-        public FetchOrder this[int index]
-        {
-            get { return (FetchOrder)List[index]; }
-        }
-
-        public int Add(FetchOrder order)
-        {
-            return List.Add(order);
-        }
-
-        public void Remove(FetchOrder order)
-        {
-            List.Remove(order);
-        }
     }
 }

@@ -87,22 +87,8 @@ namespace ralviro.CRM.Fetch
         }
     }
 
-    public class FetchFilterCollection : CollectionBase
+    public class FetchFilterCollection : FetchCollection<FetchFilter>
     {
-        public FetchFilter this[int index]
-        {
-            get { return (FetchFilter)List[index]; }
-        }
-
-        public int Add(FetchFilter filter)
-        {
-            return List.Add(filter);
-        }
-
-        public void Remove(FetchFilter filter)
-        {
-            List.Remove(filter);
-        }
     }
 
     public class FetchCondition
@@ -134,21 +120,7 @@ namespace ralviro.CRM.Fetch
         }
     }
 
-    public class FetchConditionCollection : CollectionBase
+    public class FetchConditionCollection : FetchCollection<FetchCondition>
     {
-        public FetchCondition this[int index]
-        {
-            get { return (FetchCondition)List[index]; }
-        }
-
-        public int Add(FetchCondition condition)
-        {
-            return List.Add(condition);
-        }
-
-        public void Remove(FetchCondition condition)
-        {
-            List.Remove(condition);
-        }
     }
 }
