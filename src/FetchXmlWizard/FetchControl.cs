@@ -354,8 +354,9 @@ namespace FetchXmlWizard
                     FetchEntityBase entity = entityNode.Entity;
                     if (!(node is AllAttributesNode))
                         entity.Columns.Columns.Remove(((AttributeNode)node).AttributeMetadata.Name);
-                    // Without any column left the entity returns no attributes and no count.
-                    if (node is AllAttributesNode || entity.Columns.Columns.Count == 0)
+                    // A count node stands for the count; without it or any column left the
+                    // entity returns no attributes and no count.
+                    if (node is AllAttributesNode || entity.Columns.Columns.Count == 0 || entity.Columns.Aggregate == FetchAggregate.Count)
                         entity.Columns = null;
                     OnChanged();
                 });

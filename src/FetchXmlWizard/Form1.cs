@@ -114,6 +114,7 @@ namespace FetchXmlWizard
                 }
                 catch
                 {
+                    ccFetch.FetchStatement.PageCount = 0;
                     paging = false;
                 }
             }

@@ -70,7 +70,7 @@ namespace FetchXmlWizard
             }
             else
             {
-                // Names and values are written between quotes without escaping, so they are
+                // Names are written between quotes without escaping, so they are
                 // expected to hold no quotes or backslashes.
                 s.AppendLine("query.EntityName = \"" + entity.EntityName + "\";");
             }
@@ -177,7 +177,7 @@ namespace FetchXmlWizard
                     }
                     else if (o is string)
                     {
-                        values.Add("\"" + o + "\"");
+                        values.Add("\"" + ((string)o).Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"");
                     }
                     else if (o is DateTime)
                     {

@@ -173,7 +173,7 @@ namespace FetchXmlWizard
                     }
                     else if (o is string)
                     {
-                        values.Add("\"" + o + "\"");
+                        values.Add("\"" + ((string)o).Replace("\"", "\"\"") + "\"");
                     }
                     else if (o is DateTime)
                     {

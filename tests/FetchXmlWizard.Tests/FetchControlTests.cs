@@ -50,6 +50,10 @@ namespace FetchXmlWizard.Tests
             Assert.True(aggregate.Checked);
             Assert.Contains("aggregate=\"true\"", Xml);
             Assert.Contains("aggregate=\"count\" alias=\"count\"", Xml);
+            MenuClick(Tree, Root.Nodes.OfType<AttributeNode>().Single(), "Remove");
+            Assert.Null(Tree.FetchStatement.Entity.Columns);
+            Assert.False(aggregate.Checked);
+            Assert.DoesNotContain("aggregate=", Xml);
 
             WhenDialog<FormPickAttributes>(d => PickAttributes(d, "ccAllAttributes"));
             MenuClick(Tree, Root, "Attributes...");

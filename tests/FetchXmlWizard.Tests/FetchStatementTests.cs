@@ -97,6 +97,7 @@ namespace FetchXmlWizard.Tests
             statement.Entity.LinkEntities[0].Filter = new FetchFilter(FetchFilterType.And);
             FetchCondition undefined = new FetchCondition("fullname");
             undefined.ConditionOperator = (FetchConditionOperator)99;
+            undefined.Values.Add("CONTOSO\\admin say \"hi\"");
             statement.Entity.Filter.Filters[0].Conditions.Add(undefined);
 
             string cs = new QueryExpressionToCSharp(statement).Convert();
@@ -108,7 +109,7 @@ namespace FetchXmlWizard.Tests
                 "query.Criteria.FilterOperator = LogicalOperator.And;", "condition1.Operator = ConditionOperator.Like;",
                 "condition2.Values = new object[] { \"0\", \"1\" };", "condition3.Operator = ConditionOperator.EqualUserId;",
                 "FilterExpression filter1 = new FilterExpression();", "filter1.FilterOperator = LogicalOperator.Or;",
-                "//Didn't find a match for FetchConditionOperator.99", "query.Criteria.Filters = new FilterExpression[] { filter1 };",
+                "//Didn't find a match for FetchConditionOperator.99", ".Values = new object[] { \"CONTOSO\\\\admin say \\\"hi\\\"\" };", "query.Criteria.Filters = new FilterExpression[] { filter1 };",
                 "linkEntity1.JoinOperator = JoinOperator.LeftOuter;", "linkEntity1.LinkFromAttributeName = \"accountid\";",
                 "linkEntity1.LinkToAttributeName = \"parentcustomerid\";", "//You have specified the alias \"c\".",
                 "//You have specified columns for this link-entity.", "//You have specified a sort order for this link-entity.",
@@ -122,7 +123,7 @@ namespace FetchXmlWizard.Tests
                 "query.Criteria.FilterOperator = LogicalOperator.And", "condition1.Operator = ConditionOperator.Like",
                 "condition2.Values = New Object() { \"0\", \"1\" }", "condition3.Operator = ConditionOperator.EqualUserId",
                 "Dim filter1 As New FilterExpression()", "filter1.FilterOperator = LogicalOperator.Or",
-                "'Didn't find a match for FetchConditionOperator.99", "query.Criteria.Filters = New FilterExpression() { filter1 }",
+                "'Didn't find a match for FetchConditionOperator.99", ".Values = New Object() { \"CONTOSO\\admin say \"\"hi\"\"\" }", "query.Criteria.Filters = New FilterExpression() { filter1 }",
                 "linkEntity1.JoinOperator = JoinOperator.LeftOuter", "linkEntity1.LinkFromAttributeName = \"accountid\"",
                 "linkEntity1.LinkToAttributeName = \"parentcustomerid\"", "'You have specified the alias \"c\".",
                 "'You have specified columns for this link-entity.", "'You have specified a sort order for this link-entity.",

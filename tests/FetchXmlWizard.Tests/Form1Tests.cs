@@ -47,8 +47,9 @@ namespace FetchXmlWizard.Tests
             pageCount.Text = "50";
             Assert.Contains("count=\"50\"", C<TextBox>("ccFetchXml").Text);
             Assert.Equal("", error.GetError(pageCount));
-            pageCount.Text = "abc";
+            pageCount.Text = "50x";
             Assert.NotEqual("", error.GetError(pageCount));
+            Assert.DoesNotContain("count=", C<TextBox>("ccFetchXml").Text);
             pageCount.Text = "-5";
             Assert.NotEqual("", error.GetError(pageCount));
             Assert.DoesNotContain("count=", C<TextBox>("ccFetchXml").Text);
