@@ -29,7 +29,7 @@ namespace FetchXmlWizard {
 				_index[typeName] = i + 1;
 				return typeName + i;
 			} else {
-				_index.Add(typeName, 1);
+				_index.Add(typeName, 2);
 				return typeName + "1";
 			}
 		}

@@ -28,6 +28,7 @@ namespace FetchXmlWizard {
     public static void Show(Form owner, Exception exception, string headerText) {
       ExceptionBox exceptionBox = new ExceptionBox(owner, exception, headerText);
       exceptionBox.ShowDialog(owner);
+      exceptionBox.Dispose();
     }
 
     private Exception exception;
@@ -46,9 +47,9 @@ namespace FetchXmlWizard {
       }
 
       string message = exception.Message;
-      if (exception is SoapException) {
+      if (exception is SoapException && ((SoapException)exception).Detail != null) {
         // A SOAP fault carries the server's error in Detail, so its inner XML is appended to the
-        // message.
+        // message; a fault without one shows its message alone.
         message += "\r\n:Details: " + ((SoapException)exception).Detail.InnerXml;
       }
       else if (exception is WebException) { 
@@ -59,6 +60,7 @@ namespace FetchXmlWizard {
 
       Graphics graphics = CreateGraphics();
       SizeF sizeMessage = graphics.MeasureString(message, labelMessage.Font, labelMessage.Width);
+      graphics.Dispose();
       // Adds 8 to the measured height, then rounds down to a multiple of 8. For example, 37
       // becomes 45, then 40, and the label height becomes 56.
       int messageHeight = (Convert.ToInt32(sizeMessage.Height) + 8);

@@ -69,8 +69,15 @@ namespace FetchXmlWizard
                 menuUserName.Text = fLogon.SystemUserName;
 
                 // All metadata is retrieved synchronously on the UI thread; the wait cursor is the
-                // only feedback, and an exception here leaves that cursor in place.
-                _metadata = _metadataService.RetrieveMetadata(MetadataService3.MetadataFlags.All);
+                // only feedback. A failure is shown, and the tree goes on without metadata.
+                try
+                {
+                    _metadata = _metadataService.RetrieveMetadata(MetadataService3.MetadataFlags.All);
+                }
+                catch (Exception ex)
+                {
+                    ExceptionBox.Show(this, ex);
+                }
                 ccFetch.Metadata = _metadata;
 
                 UpdateFetchXml();
@@ -264,8 +271,12 @@ namespace FetchXmlWizard
                     ccFetchXml.Text = fetchXml;
 
                     // Parse errors are not rethrown here; menuParse_Click shows them in the result
-                    // tab, and the file is still recorded as current and recent.
+                    // tab and keeps the old statement. The file's text then stays in the editor, and
+                    // the file is not recorded as current or recent, so Save cannot overwrite it.
+                    FetchStatement statement = ccFetch.FetchStatement;
                     menuParse_Click(null, null);
+                    if (ccFetch.FetchStatement == statement)
+                        return;
 
                     ccFetch_ContentChanged(null, null);
                     CurrentFileName = path;

@@ -416,8 +416,8 @@ namespace FetchXmlWizard
         private void ccAttributeList_SelectedIndexChanged( object sender, EventArgs e )
         {
             // This runs before the operator list is rebuilt, so it sees the previous selection.
-            // Clearing and refilling the list below raises the list's own change event, which
-            // brings the states up to date.
+            // Clearing the list raises no change event of its own, so the states are brought up
+            // to date again once the list is refilled below.
             EnableControls();
 
             // populate condition list
@@ -500,6 +500,7 @@ namespace FetchXmlWizard
             // display name and not in the order the groups were added.
             ccConditionList.Items.Clear();
             ccConditionList.Items.AddRange( allowedOperators.ToArray() );
+            EnableControls();
         }
 
         private void ccValues_TextChanged( object sender, EventArgs e )

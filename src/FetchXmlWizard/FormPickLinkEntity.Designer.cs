@@ -243,7 +243,7 @@ namespace FetchXmlWizard
 			// 
 			// ccFromEntity
 			// 
-			this.ccFromEntity.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+			this.ccFromEntity.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)
 			| System.Windows.Forms.AnchorStyles.Right)));
 			this.ccFromEntity.Enabled = false;
 			this.ccFromEntity.Location = new System.Drawing.Point(84, 304);

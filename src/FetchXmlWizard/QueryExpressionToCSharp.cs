@@ -182,9 +182,8 @@ namespace FetchXmlWizard
                     else if (o is DateTime)
                     {
                         DateTime dt = (DateTime)o;
-                        // Written as a sortable timestamp without quotes, e.g.
-                        // 2008-03-05T14:30:00, so this value is not a valid C# literal as emitted.
-                        values.Add(dt.ToString("s"));
+                        // Written as a quoted sortable timestamp, e.g. "2008-03-05T14:30:00".
+                        values.Add("\"" + dt.ToString("s") + "\"");
                     }
                     else
                     {
@@ -208,10 +207,12 @@ namespace FetchXmlWizard
                 JoinOperator joinOperator = JoinOperator.Inner;
                 switch (linkEntity.LinkType)
                 {
-                    // FetchXML all and any unknown link type map to a natural join.
+                    // FetchXML all and any unknown link type map to a natural join; the default
+                    // link type is an inner join, as in FetchXML.
                     case FetchLinkType.All:
                         joinOperator = JoinOperator.Natural;
                         break;
+                    case FetchLinkType.Default:
                     case FetchLinkType.Inner:
                         joinOperator = JoinOperator.Inner;
                         break;

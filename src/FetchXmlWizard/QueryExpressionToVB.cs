@@ -177,7 +177,7 @@ namespace FetchXmlWizard
                     }
                     else if (o is DateTime)
                     {
-                        values.Add(((DateTime)o).ToString("s"));
+                        values.Add("\"" + ((DateTime)o).ToString("s") + "\"");
                     }
                     else
                     {
@@ -200,6 +200,7 @@ namespace FetchXmlWizard
                 JoinOperator joinOperator;
                 switch (linkEntity.LinkType)
                 {
+                    case FetchLinkType.Default:
                     case FetchLinkType.Inner:
                         joinOperator = JoinOperator.Inner;
                         break;

@@ -192,6 +192,7 @@ namespace FetchXmlWizard
                     if (o != null)
                         list.Add(o.ToString());
                 }
+                key.Close();
             }
             return list;
         }
@@ -210,6 +211,7 @@ namespace FetchXmlWizard
             {
                 key.SetValue(i.ToString(), value[i]);
             }
+            key.Close();
         }
 
         #endregion

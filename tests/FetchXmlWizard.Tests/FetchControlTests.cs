@@ -74,13 +74,16 @@ namespace FetchXmlWizard.Tests
             TreeNode filter = Child(Root, "Filter (OR)");
 
             string[] stringOperators = null, dateOperators = null;
-            bool okAtStart = true;
+            bool okAtStart = true, okAfterSwitch = true;
             WhenDialog<FormEditCondition>(d =>
             {
                 okAtStart = Get<Button>(d, "buttonOk").Enabled;
                 AttributeComboBox attributes = Get<AttributeComboBox>(d, "ccAttributeList");
                 ComboBox operators = Get<ComboBox>(d, "ccConditionList");
+                attributes.SelectedAttributeName = "name";
+                operators.SelectedItem = operators.Items.Cast<object>().First(o => o.ToString() == "Null");
                 attributes.SelectedAttributeName = "createdon";
+                okAfterSwitch = Get<Button>(d, "buttonOk").Enabled;
                 dateOperators = operators.Items.Cast<object>().Select(o => o.ToString()).ToArray();
                 attributes.SelectedAttributeName = "name";
                 stringOperators = operators.Items.Cast<object>().Select(o => o.ToString()).ToArray();
@@ -90,6 +93,7 @@ namespace FetchXmlWizard.Tests
             });
             MenuClick(Tree, filter, "Add Condition...");
             Assert.False(okAtStart);
+            Assert.False(okAfterSwitch);
             Assert.Contains("Like", stringOperators);
             Assert.DoesNotContain("Greater than", stringOperators);
             Assert.Contains("Today", dateOperators);

@@ -98,6 +98,7 @@ namespace FetchXmlWizard.Tests
             FetchCondition undefined = new FetchCondition("fullname");
             undefined.ConditionOperator = (FetchConditionOperator)99;
             undefined.Values.Add("CONTOSO\\admin say \"hi\"");
+            undefined.Values.Add(new DateTime(2008, 3, 5, 14, 30, 0));
             statement.Entity.Filter.Filters[0].Conditions.Add(undefined);
 
             string cs = new QueryExpressionToCSharp(statement).Convert();
@@ -109,7 +110,7 @@ namespace FetchXmlWizard.Tests
                 "query.Criteria.FilterOperator = LogicalOperator.And;", "condition1.Operator = ConditionOperator.Like;",
                 "condition2.Values = new object[] { \"0\", \"1\" };", "condition3.Operator = ConditionOperator.EqualUserId;",
                 "FilterExpression filter1 = new FilterExpression();", "filter1.FilterOperator = LogicalOperator.Or;",
-                "//Didn't find a match for FetchConditionOperator.99", ".Values = new object[] { \"CONTOSO\\\\admin say \\\"hi\\\"\" };", "query.Criteria.Filters = new FilterExpression[] { filter1 };",
+                "//Didn't find a match for FetchConditionOperator.99", ".Values = new object[] { \"CONTOSO\\\\admin say \\\"hi\\\"\", \"2008-03-05T14:30:00\" };", "query.Criteria.Filters = new FilterExpression[] { filter1 };",
                 "linkEntity1.JoinOperator = JoinOperator.LeftOuter;", "linkEntity1.LinkFromAttributeName = \"accountid\";",
                 "linkEntity1.LinkToAttributeName = \"parentcustomerid\";", "//You have specified the alias \"c\".",
                 "//You have specified columns for this link-entity.", "//You have specified a sort order for this link-entity.",
@@ -123,7 +124,7 @@ namespace FetchXmlWizard.Tests
                 "query.Criteria.FilterOperator = LogicalOperator.And", "condition1.Operator = ConditionOperator.Like",
                 "condition2.Values = New Object() { \"0\", \"1\" }", "condition3.Operator = ConditionOperator.EqualUserId",
                 "Dim filter1 As New FilterExpression()", "filter1.FilterOperator = LogicalOperator.Or",
-                "'Didn't find a match for FetchConditionOperator.99", ".Values = New Object() { \"CONTOSO\\admin say \"\"hi\"\"\" }", "query.Criteria.Filters = New FilterExpression() { filter1 }",
+                "'Didn't find a match for FetchConditionOperator.99", ".Values = New Object() { \"CONTOSO\\admin say \"\"hi\"\"\", \"2008-03-05T14:30:00\" }", "query.Criteria.Filters = New FilterExpression() { filter1 }",
                 "linkEntity1.JoinOperator = JoinOperator.LeftOuter", "linkEntity1.LinkFromAttributeName = \"accountid\"",
                 "linkEntity1.LinkToAttributeName = \"parentcustomerid\"", "'You have specified the alias \"c\".",
                 "'You have specified columns for this link-entity.", "'You have specified a sort order for this link-entity.",

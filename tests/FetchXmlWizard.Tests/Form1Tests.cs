@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Web.Services.Protocols;
 using System.Windows.Forms;
 using ralviro.CRM.Fetch;
@@ -127,6 +128,10 @@ namespace FetchXmlWizard.Tests
             File.WriteAllText(notAQuery, "just text");
             Call(second, "Open", notAQuery);
             Assert.Contains("XmlException", Get<TextBox>(second, "ccResult").Text);
+            Assert.Equal("just text", Get<TextBox>(second, "ccFetchXml").Text);
+            Assert.EndsWith("[" + path + "]", second.Text);
+            Menu("menuSave_Click", second);
+            Assert.Equal("just text", File.ReadAllText(notAQuery));
             for (int i = 0; i < 8; i++)
                 UserSettings.Instance.SetLastOpenedFile(Path.Combine(dir, i + ".xml"));
             Call(second, "UpdateRecentFiles");
@@ -173,6 +178,8 @@ namespace FetchXmlWizard.Tests
             WhenDialog<Form>(d => d.Close());
             Menu("menuConvertToQueryExpressionVB_Click");
             Assert.Equal(new QueryExpressionToVB(Statement).Convert(), Clipboard.GetText());
+            string objectCode = (string)typeof(Form1).GetMethod("CreateCode", BindingFlags.Instance | BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(_form, null);
+            Assert.Contains("FetchColumnSet fetchColumnSet2 = new FetchColumnSet();", objectCode);
 
             C<CheckBox>("ccAggregate").Checked = true;
             foreach (string handler in new[] { "menuConvertToQueryExpressionCSharp_Click", "menuConvertToQueryExpressionVB_Click" })
@@ -239,6 +246,11 @@ namespace FetchXmlWizard.Tests
             Assert.Contains(":Details: <error", message);
             Assert.Contains("The entity 'nosuch' does not exist.", message);
             Assert.Equal(new[] { false, true, false }, detailsShown);
+
+            WhenDialog<ExceptionBox>(box => { message = Get<Label>(box, "labelMessage").Text; Click(box, "buttonOk"); });
+            ExceptionBox.Show(_form, new SoapException("No detail", SoapException.ServerFaultCode));
+            ThrowDialogError();
+            Assert.Equal("No detail", message);
         }
     }
 }
