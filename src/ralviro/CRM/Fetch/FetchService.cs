@@ -12,7 +12,7 @@ namespace ralviro.CRM.Fetch
     /// </summary>
     public class FetchService : FetchXmlWizard.LocalCrmService3.CrmService
     {
-        private FetchXmlWizard.MetadataService3.MetadataService _metdataService;
+        private FetchXmlWizard.MetadataService3.MetadataService _metadataService;
 
         private ListDictionary _entityMetadata = new ListDictionary();
 
@@ -27,16 +27,16 @@ namespace ralviro.CRM.Fetch
             {
                 // Created on first use so it picks up the Url and Credentials set on this service
                 // after construction; later changes to either are not copied across.
-                if (_metdataService == null)
+                if (_metadataService == null)
                 {
-                    _metdataService = new FetchXmlWizard.MetadataService3.MetadataService();
+                    _metadataService = new FetchXmlWizard.MetadataService3.MetadataService();
                     //This just transforms "http://.../MSCRMServices/2007/CrmService.asmx" 
                     //to "http://.../mscrmservices/2007/metadataservice.asmx"
-                    _metdataService.Url = Url.ToLower().Replace("crmservice.asmx", "metadataservice.asmx");
-                    _metdataService.Credentials = this.Credentials;
+                    _metadataService.Url = Url.ToLower().Replace("crmservice.asmx", "metadataservice.asmx");
+                    _metadataService.Credentials = this.Credentials;
                 }
 
-                return _metdataService;
+                return _metadataService;
             }
         }
 
@@ -63,7 +63,7 @@ namespace ralviro.CRM.Fetch
             // The primary key name is needed so the fetch can filter on the record id.
             string idAttribute = GetEntityMetadata(entityName).PrimaryKey;
 
-            string xml = "\r\n<fetch mapping=\"logical\" distinct=\"true\">\r\n\t<entity name=\"{0}\">\r\n      {1}\r\n\t\t<filter type=\"and\">\r\n\t\t\t<condition attribute=\"{2}\" operator=\"eq\" value=\"{3}\" />\r\n\t\t</filter>\r\n\t</entity>\r\n</fetch>";
+            string xml = FetchXml.Retrieve;
             // columns is inserted through its string form, so ColumnSet must render as fetch
             // attribute markup for the query to be valid.
             xml = string.Format(xml, entityName, columns, idAttribute, entityId);
