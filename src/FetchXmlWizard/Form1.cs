@@ -418,8 +418,7 @@ namespace FetchXmlWizard
         {
             CodeCreationParams ccp = new CodeCreationParams();
             CreateCode(ccFetch.FetchStatement, ccp);
-            string res = ccp._code.ToString();
-            return res;
+            return ccp._code.ToString();
         }
 
         /// <summary>

@@ -268,9 +268,9 @@ namespace FetchXmlWizard
             // Condition() never returns null for a defined value.
             _items = new ConditionOperatorItem[allConditions.Length];
             int c = 0;
-            foreach ( FetchConditionOperator foco in allConditions )
+            foreach ( FetchConditionOperator conditionOperator in allConditions )
             {
-                _items[c++] = new ConditionOperatorItem( foco );
+                _items[c++] = new ConditionOperatorItem( conditionOperator );
             }
 
             // build list of attributes

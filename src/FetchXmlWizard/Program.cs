@@ -20,7 +20,7 @@ namespace FetchXmlWizard
 			}
 			catch (Exception ex)
 			{
-				ExceptionBox.Show((Form)null, ex);
+				ExceptionBox.Show(null, ex);
 			}
 			finally
 			{
